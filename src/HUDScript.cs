@@ -114,12 +114,13 @@ public class HUDScript : MonoBehaviour {
 	}
 		
 	void OnDisable (){
-		// Fractions are dropped before comparing with the best. highScore is written only by a
-		// later Save.
+		// Fractions are dropped before comparing with the best. A new best is saved at once, as the
+		// next Load would replace it.
 		GameControl.control.distance = (int)GameControl.control.distance;
 		GameControl.control.score = (int)GameControl.control.score;
 		if (GameControl.control.score > GameControl.control.highScore){
 			GameControl.control.highScore = GameControl.control.score;
+			GameControl.control.Save ();
 
 		}
 	}

@@ -127,6 +127,9 @@ namespace UnityEngine.EventSystems {
 	public class UIBehaviour : MonoBehaviour {
 		protected virtual void OnEnable() {
 		}
+
+		protected virtual void OnDisable() {
+		}
 	}
 }
 
@@ -158,6 +161,8 @@ namespace UnityEngine.UI {
 			Action<float> listeners;
 
 			public void AddListener(Action<float> call) => listeners += call;
+
+			public void RemoveListener(Action<float> call) => listeners -= call;
 
 			public void Invoke(float value) => listeners?.Invoke(value);
 		}

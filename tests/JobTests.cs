@@ -99,6 +99,7 @@ public class JobTests : IDisposable {
 	public void EndingTheRunDropsFractionsAndRaisesOnlyAHigherBest() {
 		host.Run("play");
 		control.highScore = 100;
+		control.Save();
 		control.score = 60.7f;
 		control.distance = 9.5f;
 		host.Run("over");
@@ -106,6 +107,8 @@ public class JobTests : IDisposable {
 
 		control.score = 120.5f;
 		host.hud.gameObject.SendMessage("OnDisable");
+		Assert.Equal(120, control.highScore);
+		host.Run("play");
 		Assert.Equal(120, control.highScore);
 	}
 
