@@ -173,7 +173,7 @@ public class LotteryScriptNew : MonoBehaviour {
 	/// and in the saved flag.
 	/// </summary>
 	void CommonItem() {
-		winningMessage.color = new Color(0, 1, 0, 1);
+		winningMessage.color = Color.green;
 		// An owned skin maps to 0, and the default case handles it.
 		if (usedCommonValues.Contains (ObjectNumber)) {
 			ObjectNumber = 0;
