@@ -1,5 +1,6 @@
-// The start: does the engine's part for the scripts in src/. It builds each scene's objects, wires
-// the scripts' public fields, sends the lifecycle messages and clicks the buttons, one command a line.
+// A console host that does the engine's part for the scripts in src/. It builds each scene's
+// objects, wires the scripts' public fields, sends the lifecycle messages and clicks the buttons, one
+// command a line.
 using System;
 using System.Globalization;
 using System.Linq;

@@ -11,12 +11,12 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Each test drives the scripts through the example's host, in a fresh folder as the working directory.
-public class JobTests : IDisposable {
+public class GameTests : IDisposable {
 	readonly string folder = Directory.CreateTempSubdirectory().FullName;
 	readonly Host host;
 	readonly GameControl control;
 
-	public JobTests() {
+	public GameTests() {
 		Directory.SetCurrentDirectory(folder);
 		GameControl.control = null;
 		host = new Host();
